@@ -21,6 +21,8 @@ public class Fly : MonoBehaviour {
 	/// </summary>
 	public void UpdateMove () {
 		if (active) {
+			thisTransform.rotation = Quaternion.Lerp(thisTransform.rotation, Quaternion.LookRotation(targetPosition - thisTransform.position), angularSpeed * Time.deltaTime);
+			thisTransform.position += thisTransform.forward * forwardSpeed * Time.deltaTime;
 		}
 
 		if (!debug)																										// if debug mode is false exit function
