@@ -5,7 +5,7 @@ using UnityEngine;
 public static class Scenes {
 	public static void Level() {
 		Load("Level");
-		var camera = Make("Main Camera", "MainCamera", Vector3.zero);
+		var camera = Make("Main Camera", "MainCamera");
 		camera.AddComponent<Camera>();
 		var blast = camera.AddComponent<ExplotionAtMouseclick>();
 		blast.force = 10;
@@ -21,7 +21,7 @@ public static class Scenes {
 		gate.radius = 2;
 		var arrow = Make("Arrow", "Untagged", new Vector3(0, -1, 2));
 		arrow.AddComponent<flechelook>();
-		arrow.transform.parent = Make("Arrow Root", "Untagged", Vector3.zero).transform;
+		arrow.transform.parent = Make("Arrow Root").transform;
 		for (int i = 0; i < 2; i++) {
 			var rock = Make("Rock", "Untagged", new Vector3(4 * i - 2, 0, 0));
 			rock.AddComponent<Rigidbody>();
@@ -31,7 +31,7 @@ public static class Scenes {
 		fly.targetPosition = new Vector3(10, 10, 10);
 		fly.forwardSpeed = 2;
 		fly.angularSpeed = 2;
-		Make("Game", "Untagged", Vector3.zero).AddComponent<easy>().level = "CarSelect";
+		Make("Game").AddComponent<easy>().level = "CarSelect";
 	}
 
 	static void Animal() {
@@ -62,16 +62,16 @@ public static class Scenes {
 
 	public static void CarSelect() {
 		Load("CarSelect");
-		var manager = Make("GameManager", "Untagged", Vector3.zero).AddComponent<GameManager>();
+		var manager = Make("GameManager").AddComponent<GameManager>();
 		manager.money = 1000;
 		manager.stuff = new[] { new GameManager.Stuff { cost = 100 }, new GameManager.Stuff { cost = 100 }, new GameManager.Stuff { cost = 150 }, new GameManager.Stuff { cost = 200 } };
 		manager.car = new[] { new GameManager.Car { atk = 1, level = 2, igot = true }, new GameManager.Car { cost = 400 } };
 		manager.igotlvl = new[] { 0, 250 };
 		manager.levelStars = new[] { 3, 0 };
-		foreach (var name in new[] { "cash", "info0", "info1", "info2", "info3" }) Make(name, "Untagged", Vector3.zero).AddComponent<EasyFontTextMesh>();
-		foreach (var name in new[] { "select_menu", "0", "1", "2", "3", "droite", "gauche", "buy", "readybt" }) Make(name, "Untagged", Vector3.zero);
-		var menu = Make("Menu", "Untagged", Vector3.zero).AddComponent<menuboost>();
-		menu.txt = Make("txt", "Untagged", Vector3.zero).AddComponent<EasyFontTextMesh>();
+		foreach (var name in new[] { "cash", "info0", "info1", "info2", "info3" }) Make(name).AddComponent<EasyFontTextMesh>();
+		foreach (var name in new[] { "select_menu", "0", "1", "2", "3", "droite", "gauche", "buy", "readybt" }) Make(name);
+		var menu = Make("Menu").AddComponent<menuboost>();
+		menu.txt = Make("txt").AddComponent<EasyFontTextMesh>();
 		menu.level = "Level";
 		menu.pagecount = 2;
 	}
@@ -81,7 +81,7 @@ public static class Scenes {
 		Application.LoadLevel(level);
 	}
 
-	static GameObject Make(string name, string tag, Vector3 position) {
+	static GameObject Make(string name, string tag = "Untagged", Vector3 position = default) {
 		var made = new GameObject(name) { tag = tag };
 		made.transform.position = position;
 		return made;
@@ -89,7 +89,7 @@ public static class Scenes {
 
 	// A prefab stays out of the scene until it is instantiated.
 	static GameObject Prefab(string name) {
-		var prefab = Make(name, "Untagged", Vector3.zero);
+		var prefab = Make(name);
 		prefab.SetActive(false);
 		return prefab;
 	}

@@ -10,14 +10,12 @@ namespace Holoville.HOTween {
 	public class TweenParms {
 		internal string property;
 		internal Vector3 endValue;
-		internal bool isRelative;
 		internal EaseType easeType;
 		internal Action onComplete;
 
 		public TweenParms Prop(string property, Vector3 endValue, bool isRelative) {
 			this.property = property;
 			this.endValue = endValue;
-			this.isRelative = isRelative;
 			return this;
 		}
 
@@ -43,7 +41,7 @@ namespace Holoville.HOTween {
 		}
 	}
 
-	// A Quaternion property is reached through euler angles; a relative value adds to the start.
+	// A Quaternion property turned by euler angles added to its start: relative, as menuboost asks.
 	class Tween : MonoBehaviour {
 		internal object target, start;
 		internal float duration, elapsed;
@@ -54,16 +52,10 @@ namespace Holoville.HOTween {
 			elapsed += Time.deltaTime;
 			float t = Math.Min(elapsed / duration, 1);
 			float eased = parms.easeType == EaseType.EaseOutQuart ? 1 - MathF.Pow(1 - t, 4) : t;
-			property.SetValue(target, Value(eased));
+			property.SetValue(target, (Quaternion)start * Quaternion.Euler(parms.endValue * eased));
 			if (t < 1) return;
 			Destroy(gameObject);
 			parms.onComplete?.Invoke();
-		}
-
-		object Value(float eased) {
-			if (start is Quaternion from) return parms.isRelative ? from * Quaternion.Euler(parms.endValue * eased) : Quaternion.Lerp(from, Quaternion.Euler(parms.endValue), eased);
-			var at = (Vector3)start;
-			return at + (parms.isRelative ? parms.endValue : parms.endValue - at) * eased;
 		}
 	}
 }

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
-		public virtual string name { get; set; }
+		public string name;
 
 		// A GameObject is copied with its components (field by field) and children, and is active.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
@@ -48,7 +48,7 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		public string tag = "Untagged";
 		internal bool active = true;
-		internal readonly List<Component> components = new List<Component>();
+		internal readonly List<Component> components = new();
 
 		public GameObject(string name) {
 			this.name = name;
@@ -83,7 +83,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-		public override string name => gameObject.name;
 		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() where T : class => GetComponentsInChildren<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>() where T : class => transform.Tree().SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
@@ -149,7 +148,6 @@ namespace UnityEngine {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero => new Vector3(0, 0, 0);
-		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
 		public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -211,7 +209,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static readonly System.Random random = new System.Random();
+		static readonly System.Random random = new();
 		public static int Range(int min, int max) => random.Next(min, max);
 		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 	}
@@ -300,17 +298,13 @@ namespace UnityEngine {
 	}
 
 	public class Animation : Behaviour {
-		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		readonly Dictionary<string, AnimationState> states = new();
 		AnimationState playing;
 
 		public AnimationState this[string name] => states.TryGetValue(name, out var state) ? state : states[name] = new AnimationState();
 
-		// Plays that state alone; the one it replaces is rewound, the one already playing is not.
-		public void Play(string animation) {
-			var state = this[animation];
-			if (playing != null && playing != state) playing.time = 0;
-			playing = state;
-		}
+		// Plays that state alone, where its time stands.
+		public void Play(string animation) => playing = this[animation];
 
 		public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(animation);
 		public void Stop() => playing = null;
@@ -360,11 +354,11 @@ namespace UnityEngine {
 
 	// The host's part: one frame in Unity's order, and an empty scene.
 	public static class Engine {
-		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<(GameObject obj, float at)> doomed = new List<(GameObject, float)>();
-		internal static readonly List<(MonoBehaviour owner, IEnumerator routine, float at, int frame, bool invoke)> routines = new List<(MonoBehaviour, IEnumerator, float, int, bool)>();
-		static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
-		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		internal static readonly List<GameObject> objects = new();
+		internal static readonly List<(GameObject obj, float at)> doomed = new();
+		internal static readonly List<(MonoBehaviour owner, IEnumerator routine, float at, int frame, bool invoke)> routines = new();
+		static readonly HashSet<MonoBehaviour> started = new();
+		static readonly HashSet<(Collider, Collider)> touching = new();
 		internal static int frame;
 
 		public static void Clear() {
