@@ -61,8 +61,8 @@ public class AnimationManager : MonoBehaviour {
 	public AudioSource son_regen;
 	
 	/// <summary>
-	/// Guards the one-time setup at the start of a state. Idle clears it, and Atk clears it when
-	/// its attack ends.
+	/// Guards the one-time setup at the start of a state. Idle clears it, Atk clears it when
+	/// its attack ends, and takedmg and IamHit clear it when they start Death.
 	/// </summary>
 	public bool onetime;
 	
@@ -96,6 +96,7 @@ public Vector3 destin;
 		tag = "Untagged";
 
 		animationState = new AnimationHandle(Death);
+		onetime = false;
 		navmesh.Stop();
 		easy.me.score++;
 		if(son != null){
@@ -228,6 +229,7 @@ public Vector3 destin;
 		{
 			navmesh.Stop();
 			animationState = new AnimationHandle(Death);
+			onetime = false;
 		}
 		
 	}
@@ -336,8 +338,8 @@ public Vector3 destin;
 			
 			GameObject dead_obj = Instantiate(dead_prefab,pos,Quaternion.identity) as GameObject;
 			Destroy(dead_obj,0.75f);
-				easy.me.animaux_dead(gameObject);
 		}
+			easy.me.animaux_dead(gameObject);
 		}
 
 	}

@@ -84,6 +84,8 @@ public class LevelTests {
 	[Fact]
 	public void AnimalDiesOnItsFifthDamageAndLeavesItsDeadPrefab() {
 		var animal = Animal();
+		GameObject.Find("Player").transform.position = animal.transform.position + new Vector3(3, 0, 0);
+		Program.Run(0.1f);
 		for (int i = 0; i < 4; i++) animal.gameObject.SendMessage("takedmg", null, SendMessageOptions.DontRequireReceiver);
 		Program.Run(0.02f);
 		Assert.NotEqual("Death", animal.info);
