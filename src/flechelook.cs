@@ -22,8 +22,8 @@ public class flechelook : MonoBehaviour {
 			gameObject.transform.root.transform.rotation = Camera.main.transform.rotation;
 			// The target keeps this object's own height, so the turn stays flat; with a target 10
 			// above, no tilt results.
-			Vector3 oba= new Vector3(obj.transform.position.x, transform.position.y, obj.transform.position.z);
-			transform.LookAt(oba);
+			Vector3 flatTarget= new Vector3(obj.transform.position.x, transform.position.y, obj.transform.position.z);
+			transform.LookAt(flatTarget);
 		}
 	}
 

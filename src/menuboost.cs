@@ -39,12 +39,12 @@ public class menuboost : MonoBehaviour {
 		for(int i=0;i<=3;i++){
 
 			EasyFontTextMesh txt=GameObject.Find("info"+i).GetComponent<EasyFontTextMesh>();
-			string piaf=string.Empty;
+			string bars=string.Empty;
 			// Draws level + 2 bars: level 0 gives "II", level 8 gives ten bars.
 			for(int inc=0;inc<=GameManager.me.stuff[i].level+1;inc++){
-				piaf+="I";
+				bars+="I";
 			}
-			txt.Text=piaf;
+			txt.Text=bars;
 		}
 
 		// Taps are accepted only once ready is true, which is set after this half second.
@@ -108,19 +108,19 @@ public class menuboost : MonoBehaviour {
 	void On_SwipeEnd(Gesture gesture){
 		
 	}
-	void refresh(int me){
-		Debug.Log(GameManager.me.incar+"refresh "+me);
+	void refresh(int slot){
+		Debug.Log(GameManager.me.incar+"refresh "+slot);
 		// Price grows with level: cost 100 at level 2 charges 300. No purchase happens once level
 		// reaches 8, but cash text and car stats are still rewritten.
-		if (GameManager.me.money>=GameManager.me.stuff[me].cost*(GameManager.me.stuff[me].level+1) && GameManager.me.stuff[me].level!=8){
-			GameManager.me.money-=GameManager.me.stuff[me].cost*(GameManager.me.stuff[me].level+1);
-			GameManager.me.stuff[me].level++;
-			EasyFontTextMesh info=GameObject.Find("info"+me).GetComponent<EasyFontTextMesh>();
-			string piaf=string.Empty;
-			for(int inc=0;inc<=GameManager.me.stuff[me].level+1;inc++){
-				piaf+="I";
+		if (GameManager.me.money>=GameManager.me.stuff[slot].cost*(GameManager.me.stuff[slot].level+1) && GameManager.me.stuff[slot].level!=8){
+			GameManager.me.money-=GameManager.me.stuff[slot].cost*(GameManager.me.stuff[slot].level+1);
+			GameManager.me.stuff[slot].level++;
+			EasyFontTextMesh info=GameObject.Find("info"+slot).GetComponent<EasyFontTextMesh>();
+			string bars=string.Empty;
+			for(int inc=0;inc<=GameManager.me.stuff[slot].level+1;inc++){
+				bars+="I";
 			}
-			info.Text=piaf;
+			info.Text=bars;
 		}
 		EasyFontTextMesh cash=GameObject.Find("cash").GetComponent<EasyFontTextMesh>();
 		cash.Text=string.Empty+GameManager.me.money+"$";
