@@ -327,7 +327,7 @@ public Vector3 destin;
 		// repeats.
 		if(animation[death].normalizedTime > 0.8f && !oneCheckDeadReset){
 			animation[death].speed = 0f;
-			animation[string.Empty + death].time = 0.9f;
+			animation[death].time = 0.9f;
 			animation.Stop();
 			oneCheckDeadReset = true;
 		if(dead_prefab != null)

@@ -43,12 +43,12 @@ public class Missile : MonoBehaviour
 
 				// Other triggers and objects sharing the missile's tag are ignored.
 				if (!other.isTrigger && other.gameObject.tag != gameObject.tag) {
-						other.transform.gameObject.SendMessage ("takedmg", this, SendMessageOptions.DontRequireReceiver);
+						other.gameObject.SendMessage ("takedmg", this, SendMessageOptions.DontRequireReceiver);
 						if(other.gameObject.tag  == "Player"){
 							easy.me.Player_hit();
 						}
 				if(prefab_destroy != null){
-					GameObject prefab = Instantiate (prefab_destroy, this.gameObject.transform.position, Quaternion.identity) as GameObject;
+					GameObject prefab = Instantiate (prefab_destroy, transform.position, Quaternion.identity) as GameObject;
 					Destroy(prefab,2f);				
 				}
 						// Destroyed on its first valid hit, so it deals damage only once.

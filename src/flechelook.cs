@@ -18,8 +18,8 @@ public class flechelook : MonoBehaviour {
 			obj =GameObject.FindGameObjectWithTag("Finish");			
 		}
 		if (obj != null){
-			gameObject.transform.root.transform.position = Camera.main.transform.position;
-			gameObject.transform.root.transform.rotation = Camera.main.transform.rotation;
+			transform.root.position = Camera.main.transform.position;
+			transform.root.rotation = Camera.main.transform.rotation;
 			// The target keeps this object's own height, so the turn stays flat; with a target 10
 			// above, no tilt results.
 			Vector3 flatTarget= new Vector3(obj.transform.position.x, transform.position.y, obj.transform.position.z);

@@ -79,22 +79,21 @@ public class menuboost : MonoBehaviour {
 				
 			addLayer.name=c;
 			
-			TextMesh[] children =null;
-			children = addLayer.GetComponentsInChildren<TextMesh>();
+			TextMesh[] children = addLayer.GetComponentsInChildren<TextMesh>();
 			TextMesh level=null;
 			foreach(TextMesh mesh in children){
 				if (mesh.gameObject.name.Contains("A_LevelText")) {				
 				level=mesh;}
 			}
-			GameObject locked =GameObject.Find(c.ToString()+string.Empty+"/Locked");
-			GameObject stars = GameObject.Find(c.ToString()+string.Empty+"/Stars");
-			locked.gameObject.SetActive(false);
+			GameObject locked =GameObject.Find(c+"/Locked");
+			GameObject stars = GameObject.Find(c+"/Stars");
+			locked.SetActive(false);
 			level.gameObject.SetActive(true);
 			// levelStars is indexed from zero, so button 1 reads entry 0.
 			if (GameManager.me.levelStars[int.Parse(b.ToString())-1]>0){
 				
 			}else{
-				stars.gameObject.SetActive(false);
+				stars.SetActive(false);
 			}
 			GameObject child =GameObject.Find(c+"/BtBase");
 			child.name=c;
@@ -200,7 +199,7 @@ public class menuboost : MonoBehaviour {
 				else if (gesture.pickObject.name=="readybt") {
 					if (son!=null)son.Play();
 					txt.Text="Loading";
-					Application.LoadLevel(string.Empty+level);}
+					Application.LoadLevel(level);}
 
 			
 		}

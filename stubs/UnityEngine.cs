@@ -56,7 +56,6 @@ namespace UnityEngine {
 			AddComponent<Transform>();
 		}
 
-		public GameObject gameObject => this;
 		public Transform transform => (Transform)components[0];
 		public void SetActive(bool value) => active = value;
 		public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
