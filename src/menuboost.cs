@@ -32,19 +32,19 @@ public class menuboost : MonoBehaviour {
 		GameManager.me.stuff[1].level=GameManager.me.car[GameManager.me.incar].def;
 		GameManager.me.stuff[2].level=GameManager.me.car[GameManager.me.incar].level;
 		GameManager.me.stuff[3].level=GameManager.me.car[GameManager.me.incar].nitro;
-		EasyFontTextMesh money=GameObject.Find("cash").GetComponent<EasyFontTextMesh>();
-		money.Text=string.Empty+GameManager.me.money;
+		EasyFontTextMesh cash=GameObject.Find("cash").GetComponent<EasyFontTextMesh>();
+		cash.Text=string.Empty+GameManager.me.money;
 
 		
 		for(int i=0;i<=3;i++){
 
-			EasyFontTextMesh txt=GameObject.Find("info"+i).GetComponent<EasyFontTextMesh>();
+			EasyFontTextMesh info=GameObject.Find("info"+i).GetComponent<EasyFontTextMesh>();
 			string bars=string.Empty;
 			// Draws level + 2 bars: level 0 gives "II", level 8 gives ten bars.
 			for(int inc=0;inc<=GameManager.me.stuff[i].level+1;inc++){
 				bars+="I";
 			}
-			txt.Text=bars;
+			info.Text=bars;
 		}
 
 		// Taps are accepted only once ready is true, which is set after this half second.
@@ -74,10 +74,10 @@ public class menuboost : MonoBehaviour {
 			GameObject addLayer=Instantiate(Resources.Load("BtContainer"), new Vector3(x, y, 0),  Quaternion.identity) as GameObject;
 			// Buttons are numbered from 1 plus the page offset, and this number is also the object
 			// name used by the Find lookups below.
-			float b=i+1+page;
-			string c=b.ToString();
+			float number=i+1+page;
+			string buttonName=number.ToString();
 				
-			addLayer.name=c;
+			addLayer.name=buttonName;
 			
 			TextMesh[] children = addLayer.GetComponentsInChildren<TextMesh>();
 			TextMesh level=null;
@@ -85,19 +85,19 @@ public class menuboost : MonoBehaviour {
 				if (mesh.gameObject.name.Contains("A_LevelText")) {				
 				level=mesh;}
 			}
-			GameObject locked =GameObject.Find(c+"/Locked");
-			GameObject stars = GameObject.Find(c+"/Stars");
+			GameObject locked =GameObject.Find(buttonName+"/Locked");
+			GameObject stars = GameObject.Find(buttonName+"/Stars");
 			locked.SetActive(false);
 			level.gameObject.SetActive(true);
 			// levelStars is indexed from zero, so button 1 reads entry 0.
-			if (GameManager.me.levelStars[int.Parse(b.ToString())-1]>0){
+			if (GameManager.me.levelStars[int.Parse(buttonName)-1]>0){
 				
 			}else{
 				stars.SetActive(false);
 			}
-			GameObject child =GameObject.Find(c+"/BtBase");
-			child.name=c;
-			level.text=b.ToString();
+			GameObject child =GameObject.Find(buttonName+"/BtBase");
+			child.name=buttonName;
+			level.text=buttonName;
 			
 			
 		}
